@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PowerUpLives : MonoBehaviour {
+
+	public int lives = 1;
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PowerUpPoints : MonoBehaviour {
+
+	public int score = 500;
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PowerUpSpeed : MonoBehaviour {
+
+	public float speed = 2f;
+
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the example's scene in a new working directory (so PlayerPrefs start empty)
+/// and drives it with the example's commands. The game keeps its state in statics, so a start
+/// first puts every static of the game, the example and the stand-ins back to its initial value.
+/// </summary>
+public abstract class SceneTest {
+
+	/// <summary>Every static of the game, the example and the stand-ins, as the program starts.</summary>
+	static readonly List<(FieldInfo field, object value)> initialStatics = new[] { typeof(GameManager), typeof(Engine), typeof(Scene) }
+		.SelectMany(t => t.Assembly.GetTypes()).Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => {
+			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly);
+		})
+		.Select(f => (f, f.GetValue(null))).ToList();
+
+	protected SceneTest() {
+		string directory = Path.Combine(Path.GetTempPath(), "scene-test-" + Guid.NewGuid());
+		Directory.CreateDirectory(directory);
+		Directory.SetCurrentDirectory(directory);
+	}
+
+	/// <summary>A new start of the program: the saved PlayerPrefs stay.</summary>
+	protected static void Start(params string[] commands) {
+		foreach (var (field, value) in initialStatics)
+			field.SetValue(null, value is ICollection ? Activator.CreateInstance(value.GetType(), value) : value);
+		Scene.Build();
+		Run(commands);
+	}
+
+	protected static void Run(params string[] commands) {
+		foreach (string command in commands)
+			Commands.Run(command);
+	}
+
+	protected static GameObject Find(string name) => GameObject.Find(name);
+	protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+}
