@@ -25,11 +25,11 @@ public static class Scene {
 		return o;
 	}
 
-	/// <summary>A UI object under parent: a Graphic, shown or hidden at alpha 0, with its clips.</summary>
+	/// <summary>A UI object under parent: a Graphic, hidden at alpha 0 when it fades in by its clips.</summary>
 	static T Ui<T>(string name, Transform parent, bool visible, AnimationClip[] clips = null, Action onClick = null) where T : Graphic, new() {
 		GameObject o = Make(name, parent, visible);
 		T graphic = o.AddComponent<T>();
-		graphic.color = new Color(1, 1, 1, visible ? 1 : 0);
+		graphic.color = new Color(1, 1, 1, visible || clips == null ? 1 : 0);
 		if (clips != null) {
 			Animation animation = o.AddComponent<Animation>();
 			animation.clips.AddRange(clips);
@@ -143,7 +143,7 @@ public static class Scene {
 		Sprite[] platformSprites = Sprites("Platform"), highlightSprites = Sprites("HighlightedPlatform");
 		foreach (Colors color in Enum.GetValues(typeof(Colors))) {
 			int i = (int)color;
-			GameObject platform = Make("Platform" + color, segment.transform);
+			GameObject platform = Make("Platform" + color.ToString()[0] + color.ToString().Substring(1).ToLower(), segment.transform);
 			platform.transform.localPosition = new Vector3(i % 2 == 0 ? -2 : 2, i * 2, 0);
 			SpriteRenderer renderer = platform.AddComponent<SpriteRenderer>();
 			renderer.sprite = platformSprites[i];

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -30,20 +31,42 @@ public abstract class SceneTest {
 		string directory = Path.Combine(Path.GetTempPath(), "scene-test-" + Guid.NewGuid());
 		Directory.CreateDirectory(directory);
 		Directory.SetCurrentDirectory(directory);
+		ResetStatics();
+	}
+
+	static void ResetStatics() {
+		foreach (var (field, value) in initialStatics)
+			field.SetValue(null, value is ICollection ? Activator.CreateInstance(value.GetType(), value) : value);
+	}
+
+	protected static string Start(params string[] commands) {
+		Scene.Build();
+		return Run(commands);
 	}
 
 	/// <summary>A new start of the program: the saved PlayerPrefs stay.</summary>
-	protected static void Start(params string[] commands) {
-		foreach (var (field, value) in initialStatics)
-			field.SetValue(null, value is ICollection ? Activator.CreateInstance(value.GetType(), value) : value);
-		Scene.Build();
-		Run(commands);
+	protected static string Restart(params string[] commands) {
+		ResetStatics();
+		return Start(commands);
 	}
 
-	protected static void Run(params string[] commands) {
-		foreach (string command in commands)
-			Commands.Run(command);
+	/// <summary>Runs the commands and returns what they printed.</summary>
+	protected static string Run(params string[] commands) {
+		TextWriter console = Console.Out;
+		var output = new StringWriter();
+		Console.SetOut(output);
+		try {
+			foreach (string command in commands)
+				Commands.Run(command);
+		} finally {
+			Console.SetOut(console);
+		}
+		return output.ToString();
 	}
+
+	protected static void TutorialDone() => PlayerPrefs.SetString("isTutorialStart", "false");
+	protected static void SignedIn() => PlayerPrefs.SetString("isGooglePlayLoggedIn", "true");
+	protected static bool Visible(string name) => Find(name) != null && Find<Graphic>(name).color.a > 0;
 
 	protected static GameObject Find(string name) => GameObject.Find(name);
 	protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
