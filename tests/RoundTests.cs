@@ -107,7 +107,6 @@ public class RoundTests : SceneTest {
 		Transform box = Find("Player").transform, camera = Camera.main.transform;
 		Assert.True(box.position.y > 40);
 		Assert.Equal(box.position.y + 4, camera.position.y, 3);
-		Assert.Contains(Find<WallSpawner>("GameManager").wallPrefabs, p => p.name == "WallSegment");
-		Assert.True(GameObject.Find("WallSegment(Clone)") != null);
+		Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "WallSegment(Clone)" && t.position.y > box.position.y + 10);
 	}
 }

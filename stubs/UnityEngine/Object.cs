@@ -36,6 +36,9 @@ namespace UnityEngine {
 			return copy;
 		}
 
+		public static T[] FindObjectsOfType<T>() where T : Object =>
+			Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
+
 		/// <summary>Removes the object at the end of the frame.</summary>
 		public static void Destroy(Object obj) {
 			if (obj != null)
