@@ -11,13 +11,6 @@ public class PickupTests : SceneTest {
 	static string BoxSprite => Box.GetComponent<SpriteRenderer>().sprite.name;
 	static Colors Other => (Colors)(((int)BoxColor + 1) % 5);
 
-	/// <summary>Starts spawning first, so its one warning does not replace the pickups' messages.</summary>
-	static void StartRound() {
-		TutorialDone();
-		Start("tap", "wait 2.5");
-		Find<BoxSpawner>("GameManager").StartSpawn();
-	}
-
 	[Fact]
 	public void SameColourGivesPointsAnotherColourRepaintsTheBox() {
 		StartRound();

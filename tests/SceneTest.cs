@@ -64,6 +64,16 @@ public abstract class SceneTest {
 		return output.ToString();
 	}
 
+	/// <summary>
+	/// A round after the tutorial, past its slow start and the pickups' cooldown. Spawning starts
+	/// first, so its one warning does not replace the messages over the box.
+	/// </summary>
+	protected static void StartRound() {
+		TutorialDone();
+		Start("tap", "wait 2.5");
+		Find<BoxSpawner>("GameManager").StartSpawn();
+	}
+
 	protected static void TutorialDone() => PlayerPrefs.SetString("isTutorialStart", "false");
 	protected static void SignedIn() => PlayerPrefs.SetString("isGooglePlayLoggedIn", "true");
 	protected static bool Visible(string name) => Find(name) != null && Find<Graphic>(name).color.a > 0;
