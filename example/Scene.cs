@@ -40,6 +40,11 @@ public static class Scene {
 		return graphic;
 	}
 
+	static Text Label(Text text, string label) {
+		text.text = label;
+		return text;
+	}
+
 	static Sprite[] Sprites(string prefix) => Array.ConvertAll(Enum.GetNames(typeof(Colors)), c => new Sprite(prefix + c));
 
 	public static void Build() {
@@ -80,9 +85,9 @@ public static class Scene {
 		Ui<Text>("ComboText", canvas, false);
 		Ui<Text>("GameOverText", canvas, false, TextClips()).text = "Game Over";
 		manager.playerScore = Ui<Text>("PlayerScoreText", canvas, false, TextClips());
-		manager.retryButton = Ui<Text>("RetryButton", canvas, false, TextClips(), manager.Retry).gameObject;
-		manager.giveUpButton = Ui<Text>("GiveUpButton", canvas, false, TextClips(), manager.GiveUp).gameObject;
-		manager.shareScoreButton = Ui<Text>("ShareScoreButton", canvas, false, TextClips(), manager.ShareScore).gameObject;
+		manager.retryButton = Label(Ui<Text>("RetryButton", canvas, false, TextClips(), manager.Retry), "Retry").gameObject;
+		manager.giveUpButton = Label(Ui<Text>("GiveUpButton", canvas, false, TextClips(), manager.GiveUp), "Give up").gameObject;
+		manager.shareScoreButton = Label(Ui<Text>("ShareScoreButton", canvas, false, TextClips(), manager.ShareScore), "Share score").gameObject;
 		Ui<Image>("BlurPanel", canvas, true);
 		Ui<Image>("LeaderboardButton", canvas, true, ButtonClips(), manager.showLeaderboardDialog);
 		Ui<Image>("SoundButton", canvas, true, ButtonClips(), manager.SoundToggle);
@@ -91,9 +96,9 @@ public static class Scene {
 		Ui<Image>("AchievementButton", canvas, true, ButtonClips(), achievements.showAchievements);
 		Ui<Image>("PauseButton", canvas, false, ButtonClips(), manager.PauseGame);
 		Ui<Text>("PauseText", canvas, false, TextClips()).text = "Paused";
-		Ui<Text>("ResumeButton", canvas, false, TextClips(), manager.Continue);
-		Ui<Text>("RetryButtonAgain", canvas, false, TextClips(), manager.RetryAgain);
-		Ui<Text>("GiveUpAgainButton", canvas, false, TextClips(), manager.GiveUpAgain);
+		Ui<Text>("ResumeButton", canvas, false, TextClips(), manager.Continue).text = "Resume";
+		Ui<Text>("RetryButtonAgain", canvas, false, TextClips(), manager.RetryAgain).text = "Retry";
+		Ui<Text>("GiveUpAgainButton", canvas, false, TextClips(), manager.GiveUpAgain).text = "Give up";
 		manager.tutorialMessage = Ui<Text>("TutorialMessage", canvas, false, new[] { Clip("TutorialMessageAnimation", 0.5f, 0, 1) });
 		manager.progressBar = Ui<Image>("ShieldBar", canvas, false);
 		manager.progressBarDurationText = Ui<Text>("ShieldBarText", manager.progressBar.transform, true);
