@@ -62,7 +62,7 @@ public static class Commands {
 		if (shieldBar.gameObject.activeSelf)
 			Console.WriteLine($"shield: {shieldBar.GetComponentInChildren<Text>().text} (fill {shieldBar.fillAmount:0.00})");
 		PlayGamesPlatform games = PlayGamesPlatform.Instance;
-		Console.WriteLine($"banner: {(GameObject.Find("GameManager").GetComponent<AdmobManager>().bottomBannerView.isShown ? "shown" : "hidden")}" +
+		Console.WriteLine($"dialog: {(GameManager.isDialogShow ? "open" : "closed")}  banner: {(GameObject.Find("GameManager").GetComponent<AdmobManager>().bottomBannerView.isShown ? "shown" : "hidden")}" +
 			$"  play games: {(games.localUser.authenticated ? "signed in" : "signed out")} ({GameObject.Find("SignInOutGooglePlayText").GetComponent<Text>().text})" +
 			$"  facebook: {(FB.IsLoggedIn ? "on" : "off")}, score {FB.StoredScore?.ToString() ?? "none"}");
 		foreach (var a in games.achievements.Values)

@@ -7,12 +7,6 @@ public class GameOverTests : SceneTest {
 
 	static GameManager Manager => Find<GameManager>("GameManager");
 
-	/// <summary>Four hits take the four lives, and the fifth ends the round.</summary>
-	static void LoseAllLives() {
-		for (int i = 0; i < 5; i++)
-			Run("hit Trap", "wait 2.1");
-	}
-
 	[Fact]
 	public void GameOverShowsTheScoreSavesItAndHappensOnce() {
 		SignedIn();

@@ -74,6 +74,14 @@ public abstract class SceneTest {
 		Find<BoxSpawner>("GameManager").StartSpawn();
 	}
 
+	/// <summary>Traps take the box's lives until a hit with none left ends the round.</summary>
+	protected static string LoseAllLives() {
+		string output = "";
+		for (int i = 0; i < 8 && !GameManager.isGameOver; i++)
+			output += Run("hit Trap", "wait 2.1");
+		return output;
+	}
+
 	protected static void TutorialDone() => PlayerPrefs.SetString("isTutorialStart", "false");
 	protected static void SignedIn() => PlayerPrefs.SetString("isGooglePlayLoggedIn", "true");
 	protected static bool Visible(string name) => Find(name) != null && Find<Graphic>(name).color.a > 0;

@@ -58,6 +58,7 @@ namespace GooglePlayGames {
 		}
 
 		public void ShowAchievementsUI() {
+			Console.WriteLine("[play games] achievements:");
 			foreach (Achievement a in achievements.Values)
 				Console.WriteLine($"[play games] achievement {a.Name}: {a.CurrentSteps}/{a.TotalSteps}{(a.IsUnlocked ? " unlocked" : "")}");
 		}
