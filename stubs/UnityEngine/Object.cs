@@ -184,6 +184,7 @@ namespace UnityEngine {
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal float resumeTime;
+		internal int resumeFrame;
 	}
 
 	public class WaitForSeconds {
