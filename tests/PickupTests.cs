@@ -5,9 +5,6 @@ using Xunit;
 
 public class PickupTests : SceneTest {
 
-	static readonly string[] names = { "Blue", "Green", "Purple", "White", "Yellow" };
-	static GameObject Box => Find("Player");
-	static Colors BoxColor => Box.GetComponent<GameColor>().color;
 	static string BoxSprite => Box.GetComponent<SpriteRenderer>().sprite.name;
 	static Colors Other => (Colors)(((int)BoxColor + 1) % 5);
 

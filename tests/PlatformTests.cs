@@ -6,8 +6,6 @@ using Xunit;
 
 public class PlatformTests : SceneTest {
 
-	static readonly string[] names = { "Blue", "Green", "Purple", "White", "Yellow" };
-	static GameObject Box => Find("Player");
 	static Player Player => Box.GetComponent<Player>();
 	static VignetteModel.Settings Vignette => Camera.main.GetComponent<PostProcessingBehaviour>().profile.vignette.settings;
 
@@ -35,7 +33,7 @@ public class PlatformTests : SceneTest {
 	public void LandingOnItsOwnColourHighlightsThePlatformOnce() {
 		SignedIn();
 		StartRound();
-		Colors own = Box.GetComponent<GameColor>().color;
+		Colors own = BoxColor;
 		string ownName = "Platform" + names[(int)own], otherName = "Platform" + names[((int)own + 1) % 5];
 		Run("hit " + ownName, "hit " + ownName, "hit " + otherName);
 		Assert.Equal("HighlightedPlatform" + own, Find<SpriteRenderer>(ownName).sprite.name);
@@ -46,7 +44,7 @@ public class PlatformTests : SceneTest {
 	[Fact]
 	public void NoHighlightInTheTutorial() {
 		Start("tap", "wait 3");
-		Colors own = Box.GetComponent<GameColor>().color;
+		Colors own = BoxColor;
 		Run("hit Platform" + names[(int)own]);
 		Assert.Equal("Platform" + own, Find<SpriteRenderer>("Platform" + names[(int)own]).sprite.name);
 	}

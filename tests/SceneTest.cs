@@ -86,6 +86,11 @@ public abstract class SceneTest {
 	protected static void SignedIn() => PlayerPrefs.SetString("isGooglePlayLoggedIn", "true");
 	protected static bool Visible(string name) => Find(name) != null && Find<Graphic>(name).color.a > 0;
 
+	/// <summary>The colours as the pickups and platforms spell them, in Colors order.</summary>
+	protected static readonly string[] names = { "Blue", "Green", "Purple", "White", "Yellow" };
+	protected static GameObject Box => Find("Player");
+	protected static Colors BoxColor => Box.GetComponent<GameColor>().color;
+
 	protected static GameObject Find(string name) => GameObject.Find(name);
 	protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 }
