@@ -95,9 +95,10 @@ public class PickupTests : SceneTest {
 		StartRound();
 		Colors own = BoxColor;
 		for (int i = 0; i < 6; i++)
-			Run("hit powerUp" + names[(int)own], "hit powerUpSpeed", "wait 1.1");
+			Run("hit powerUp" + names[(int)own], "wait 1.1", "hit powerUpSpeed", "wait 1.1");
 		var games = PlayGamesPlatform.Instance;
 		Assert.True(games.GetAchievement("ACHIEVEMENT_ID_" + own + "_SPAWN").IsUnlocked);
 		Assert.Equal(5, games.GetAchievement("ACHIEVEMENT_ID_" + own + "_SPAWN").CurrentSteps);
+		Assert.Equal(6, games.GetAchievement("ACHIEVEMENT_ID_SPEED_SPAWN").CurrentSteps);
 	}
 }
