@@ -4,6 +4,7 @@ using System.Linq;
 using Facebook.Unity;
 using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.PostProcessing;
 using UnityEngine.UI;
 
 /// <summary>
@@ -61,6 +62,8 @@ public static class Commands {
 		Image shieldBar = GameObject.Find("MainGameCanvas").transform.Find("ShieldBar").GetComponent<Image>();
 		if (shieldBar.gameObject.activeSelf)
 			Console.WriteLine($"shield: {shieldBar.GetComponentInChildren<Text>().text} (fill {shieldBar.fillAmount:0.00})");
+		VignetteModel.Settings vignette = Camera.main.GetComponent<PostProcessingBehaviour>().profile.vignette.settings;
+		Console.WriteLine($"vignette: {vignette.intensity:0.00} at {vignette.center}  falling boxes: {UnityEngine.Object.FindObjectsOfType<OnHitBoxShadow>().Length}");
 		PlayGamesPlatform games = PlayGamesPlatform.Instance;
 		Console.WriteLine($"dialog: {(GameManager.isDialogShow ? "open" : "closed")}  banner: {(GameObject.Find("GameManager").GetComponent<AdmobManager>().bottomBannerView.isShown ? "shown" : "hidden")}" +
 			$"  play games: {(games.localUser.authenticated ? "signed in" : "signed out")} ({GameObject.Find("SignInOutGooglePlayText").GetComponent<Text>().text})" +
