@@ -56,7 +56,7 @@ public static class Commands {
 		GameObject box = GameObject.Find("Player");
 		Console.WriteLine($"score: {GameManager.score:0}  combo: {GameManager.comboStreak}x  speed: {PlayerMove.currentSpeed:0.#}" +
 			(box == null ? "" : $"  lives: {box.GetComponent<Player>().Lives}  box: {box.GetComponent<GameColor>().color} ({box.GetComponent<SpriteRenderer>().sprite?.name})"));
-		var visible = GameObject.Find("MainGameCanvas").GetComponent<Transform>().Cast<Transform>()
+		var visible = GameObject.Find("MainGameCanvas").transform.Cast<Transform>()
 			.Select(t => t.GetComponent<Graphic>()).Where(g => g.gameObject.activeSelf && g.color.a > 0 && !(g is Text t && t.text == "")).ToList();
 		Console.WriteLine("visible: " + string.Join(", ", visible.Select(g => g is Text t ? $"{g.name} \"{t.text}\"" : g.name)));
 		Image shieldBar = GameObject.Find("MainGameCanvas").transform.Find("ShieldBar").GetComponent<Image>();
