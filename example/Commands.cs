@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Facebook.Unity;
@@ -12,7 +13,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Commands {
 
-	public const string Help = "commands: tap | click NAME | hit NAME [OTHER] | wait SECONDS | key escape | facebook on|off | show";
+	public const string Help = "commands: tap | click NAME | hit NAME [OTHER] | wait SECONDS | key escape | facebook on|off | show [NAME]";
 
 	public static void Run(string line) {
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -38,6 +39,10 @@ public static class Commands {
 			FB.IsLoggedIn = words[1] == "on";
 			Engine.Frame();
 			break;
+		case "show" when words.Length > 1:
+			Show(Find(line.Trim().Substring(4).TrimStart()));
+			Engine.Frame();
+			break;
 		case "show":
 			Show();
 			Engine.Frame();
@@ -50,6 +55,23 @@ public static class Commands {
 
 	static GameObject Find(string name) {
 		return GameObject.Find(name) ?? throw new ArgumentException("no active object named " + name);
+	}
+
+	static void Show(GameObject shown) {
+		var parts = new List<string> { $"{shown.name} at {shown.transform.position}" };
+		if (shown.GetComponent<SpriteRenderer>() is SpriteRenderer renderer)
+			parts.Add($"sprite {renderer.sprite?.name ?? "none"} ({(renderer.enabled ? "drawn" : "not drawn")})");
+		if (shown.GetComponent<Graphic>() is Graphic graphic)
+			parts.Add($"colour ({graphic.color.r:0.00}, {graphic.color.g:0.00}, {graphic.color.b:0.00}, {graphic.color.a:0.00})" + (graphic is Image image ? $"  image {image.sprite?.name ?? "none"}" : ""));
+		if (shown.GetComponent<Collider2D>() is Collider2D collider)
+			parts.Add("collider " + (collider.enabled ? "on" : "off"));
+		if (shown.GetComponent<Button>() is Button button)
+			parts.Add(button.interactable ? "interactable" : "not interactable");
+		if (shown.GetComponent<Rigidbody2D>() is Rigidbody2D body)
+			parts.Add($"velocity {body.velocity}");
+		if (shown.GetComponent<AudioSource>() is AudioSource audio)
+			parts.Add($"volume {audio.volume:0.00}");
+		Console.WriteLine(string.Join("  ", parts));
 	}
 
 	static void Show() {
