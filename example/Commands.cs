@@ -78,10 +78,11 @@ public static class Commands {
 		GameObject box = GameObject.Find("Player");
 		Console.WriteLine($"score: {GameManager.score:0}  combo: {GameManager.comboStreak}x  speed: {PlayerMove.currentSpeed:0.#}" +
 			(box == null ? "" : $"  lives: {box.GetComponent<Player>().Lives}  box: {box.GetComponent<GameColor>().color} ({box.GetComponent<SpriteRenderer>().sprite?.name})"));
-		var visible = GameObject.Find("MainGameCanvas").transform.Cast<Transform>()
+		Transform canvas = GameObject.Find("MainGameCanvas").transform;
+		var visible = canvas.Cast<Transform>()
 			.Select(t => t.GetComponent<Graphic>()).Where(g => g.gameObject.activeSelf && g.color.a > 0 && !(g is Text t && t.text == "")).ToList();
 		Console.WriteLine("visible: " + string.Join(", ", visible.Select(g => g is Text t ? $"{g.name} \"{t.text}\"" : g.name)));
-		Image shieldBar = GameObject.Find("MainGameCanvas").transform.Find("ShieldBar").GetComponent<Image>();
+		Image shieldBar = canvas.Find("ShieldBar").GetComponent<Image>();
 		if (shieldBar.gameObject.activeSelf)
 			Console.WriteLine($"shield: {shieldBar.GetComponentInChildren<Text>().text} (fill {shieldBar.fillAmount:0.00})");
 		VignetteModel.Settings vignette = Camera.main.GetComponent<PostProcessingBehaviour>().profile.vignette.settings;
