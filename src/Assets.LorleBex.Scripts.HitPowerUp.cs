@@ -82,13 +82,12 @@ public class HitPowerUp : MonoBehaviour {
 			case "powerUpBlue":
 				updatePowerUpAchievement("powerUpBlue");
 				// With the shield on, the shielded look is kept. The plain sprite goes to
-				// prevBoxColor, the shielded sprite of the new color is shown, and this path
+				// prevBoxColor, the shielded sprite of the new color is shown, and the same color
 				// awards 200.
 				if (PowerUpShield.isActivated) {
 					Debug.Log ("blue and shield activated");
 					prevBoxColor = boxColors [0];
 					boxSprite.sprite = boxShieldsColor [0];
-					playerColor.color = Colors.BLUE;
 
 					if (playerColor.color == Colors.BLUE) {
 						GameManager.score += 200;
@@ -97,6 +96,7 @@ public class HitPowerUp : MonoBehaviour {
 					else {
 						textOverPlayerMessage.showMessage ("Blue Power up", this.gameObject);
 					}
+					playerColor.color = Colors.BLUE;
 
 
 					break;
@@ -121,7 +121,6 @@ public class HitPowerUp : MonoBehaviour {
 					Debug.Log ("green and shield activated");
 					prevBoxColor = boxColors [1];
 					boxSprite.sprite = boxShieldsColor [1];
-					playerColor.color = Colors.GREEN;
 					if (playerColor.color == Colors.GREEN) {
 						GameManager.score += 200;
 						textOverPlayerMessage.showMessage ("Green Power up +200", this.gameObject);
@@ -129,6 +128,7 @@ public class HitPowerUp : MonoBehaviour {
 					else {
 						textOverPlayerMessage.showMessage ("Green Power up", this.gameObject);
 					}
+					playerColor.color = Colors.GREEN;
 
 					break;
 				} else {
@@ -150,7 +150,6 @@ public class HitPowerUp : MonoBehaviour {
 					Debug.Log ("purple and shield activated");
 					prevBoxColor = boxColors [2];
 					boxSprite.sprite = boxShieldsColor [2];
-					playerColor.color = Colors.PURPLE;
 					if (playerColor.color == Colors.PURPLE) {
 						GameManager.score += 200;
 						textOverPlayerMessage.showMessage ("Purple Power up +200", this.gameObject);
@@ -158,6 +157,7 @@ public class HitPowerUp : MonoBehaviour {
 					else {
 						textOverPlayerMessage.showMessage ("Purple Power up", this.gameObject);
 					}
+					playerColor.color = Colors.PURPLE;
 
 					break;
 				} else {
@@ -178,7 +178,6 @@ public class HitPowerUp : MonoBehaviour {
 					Debug.Log ("white and shield activated");
 					prevBoxColor = boxColors [3];
 					boxSprite.sprite = boxShieldsColor [3];
-					playerColor.color = Colors.WHITE;
 
 					if (playerColor.color == Colors.WHITE) {
 						GameManager.score += 200;
@@ -187,6 +186,7 @@ public class HitPowerUp : MonoBehaviour {
 					else {
 						textOverPlayerMessage.showMessage ("White Power up", this.gameObject);
 					}
+					playerColor.color = Colors.WHITE;
 	
 					break;
 				} else {
@@ -208,7 +208,6 @@ public class HitPowerUp : MonoBehaviour {
 					Debug.Log ("yellow and shield activated");
 					prevBoxColor = boxColors [4];
 					boxSprite.sprite = boxShieldsColor [4];
-					playerColor.color = Colors.YELLOW;
 
 					if (playerColor.color == Colors.YELLOW) {
 						GameManager.score += 200;
@@ -217,6 +216,7 @@ public class HitPowerUp : MonoBehaviour {
 					else {
 						textOverPlayerMessage.showMessage ("Yellow power up", this.gameObject);
 					}
+					playerColor.color = Colors.YELLOW;
 					break;
 				} else {
 					if (playerColor.color == Colors.YELLOW) {

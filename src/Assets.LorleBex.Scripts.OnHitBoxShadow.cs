@@ -37,12 +37,14 @@ public class OnHitBoxShadow : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each call copies the current camera profile, so every frame starts from the previous frame's
-	/// vignette values.
+	/// The camera's profile is copied once, unless it already is the copy, so every frame starts from
+	/// the previous frame's vignette values.
 	/// </summary>
 	static void startPostProcessing() {
 		ppBehavior = Camera.main.gameObject.GetComponent<PostProcessingBehaviour> ();
-		postProcessingProfile = Instantiate (ppBehavior.profile) as PostProcessingProfile;
+		if (ppBehavior.profile != postProcessingProfile) {
+			postProcessingProfile = Instantiate (ppBehavior.profile) as PostProcessingProfile;
+		}
 		ppBehavior.profile = postProcessingProfile;
 	}
 
@@ -71,9 +73,9 @@ public class OnHitBoxShadow : MonoBehaviour {
 			vignetteSettings.rounded = false;
 
 			postProcessingProfile.vignette.settings = vignetteSettings;
-			// The lerp never lands exactly on 0.22, so the effect ends once intensity is within
-			// 0.01 of it and the center has returned.
-			if (vignetteSettings.center.x <= 0.5f && vignetteSettings.center.y <= 0.5f && vignetteSettings.intensity <= 0.23f) {
+			// The lerps never land exactly on 0.22 and (0.5, 0.5), so the effect ends once intensity
+			// is within 0.01 of it and the center is no more than 0.01 past the middle.
+			if (vignetteSettings.center.x <= 0.51f && vignetteSettings.center.y <= 0.51f && vignetteSettings.intensity <= 0.23f) {
 				Destroy (this.gameObject);
 				Debug.Log ("DONE!!!!");
 			}

@@ -200,9 +200,9 @@ public class GameManager : MonoBehaviour {
     /// <summary>
     /// Reads the player's current Facebook score and posts the new one only if it is higher, or if
     /// no score exists yet. On an error the whole request is issued again from inside the callback,
-    /// with no limit on retries.
+    /// at most three more times.
     /// </summary>
-    private void updateFacebookScore(int score)
+    private void updateFacebookScore(int score, int retries = 3)
     {
         GameObject.Find("FacebookApi").GetComponent<FacebookApi>().getPlayerScore((getPlayerScoreResponse) =>
         {
@@ -228,7 +228,8 @@ public class GameManager : MonoBehaviour {
                 }
             } else {
                 Debug.Log("error::updateFacebookScore: " + getPlayerScoreResponse.Error);
-                updateFacebookScore(score);
+                if (retries > 0)
+                    updateFacebookScore(score, retries - 1);
             }
         });
     }

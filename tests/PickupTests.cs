@@ -38,7 +38,7 @@ public class PickupTests : SceneTest {
 		float before = GameManager.score;
 		Run("hit powerUp" + names[(int)other]);
 		Assert.Equal("ShieldedBox" + other, BoxSprite);
-		Assert.InRange(GameManager.score - before, 200, 201);
+		Assert.InRange(GameManager.score - before, 0, 2);
 		Run("wait 3.1");
 		Assert.False(PowerUpShield.isActivated);
 		Assert.Null(Find("ShieldBar"));

@@ -85,7 +85,10 @@ public class PlatformTests : SceneTest {
 		Assert.False(first.GetComponent<SpriteRenderer>().enabled);
 		Assert.True(Vignette.intensity > 0.9f && Vignette.center.y < 0.15f);
 		Assert.Equal(1, PlayGamesPlatform.Instance.GetAchievement("ACHIEVEMENT_ID_HIT_BOX_SHADOW").CurrentSteps);
-		Run("wait 2.5");
+		PostProcessingProfile copy = Camera.main.GetComponent<PostProcessingBehaviour>().profile;
+		Run("wait 0.5");
+		Assert.Same(copy, Camera.main.GetComponent<PostProcessingBehaviour>().profile);
+		Run("wait 2");
 		Assert.True(Vignette.intensity > 0.22f && Vignette.intensity < 0.9f);
 		Run("wait 1");
 		Assert.True(first == null);
@@ -97,6 +100,11 @@ public class PlatformTests : SceneTest {
 		Run("hit ShadowBox(Clone)", "wait 0.1");
 		Assert.True(second == null);
 		Assert.True(third != null);
+		// With the box moving right, the centre eases back from the right of the middle.
+		Run("tap", "wait 0.2", "tap", "wait 0.6", "tap");
+		GameObject running = Find("currently enabled");
+		Run("wait 5");
+		Assert.True(running == null);
 	}
 
 	[Fact]
