@@ -27,7 +27,7 @@ public class ColorChange : MonoBehaviour {
 			}
 		}
 		else {
-			if (currentValue <= 0d) {
+			if (currentValue <= 0f) {
 				isRight = false;
 			}
 			else {

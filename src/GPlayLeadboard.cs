@@ -86,7 +86,7 @@ public void LoginLogOut()
 		public void postScore(int score){
 		if (!GooglePlayGames.PlayGamesPlatform.Instance.localUser.authenticated)
 			return;
-		GooglePlayGames.PlayGamesPlatform.Instance.ReportScore((long)score,"LEADERBOARD_ID", (success) => {
+		GooglePlayGames.PlayGamesPlatform.Instance.ReportScore(score,"LEADERBOARD_ID", (success) => {
 		});
 		}
 }

@@ -420,10 +420,10 @@ public class GameManager : MonoBehaviour {
         highScoreTextGameObject = highScoreText.gameObject;
         blurPanelGameObject = canvas.transform.FindChild("BlurPanel").gameObject;
 
-		pauseTextGameObject = canvas.transform.FindChild ("PauseText").transform.gameObject;
-		resumeButtonGameObject = canvas.transform.FindChild ("ResumeButton").transform.gameObject;
-		retryButtonAgainGameObject = canvas.transform.FindChild ("RetryButtonAgain").transform.gameObject;
-		giveUpButtonAgainGameObject = canvas.transform.FindChild ("GiveUpAgainButton").transform.gameObject;
+		pauseTextGameObject = canvas.transform.FindChild ("PauseText").gameObject;
+		resumeButtonGameObject = canvas.transform.FindChild ("ResumeButton").gameObject;
+		retryButtonAgainGameObject = canvas.transform.FindChild ("RetryButtonAgain").gameObject;
+		giveUpButtonAgainGameObject = canvas.transform.FindChild ("GiveUpAgainButton").gameObject;
 
         pauseTextAnimation = pauseTextGameObject.GetComponent<Animation>();
         resumeButtonAnimation = resumeButtonGameObject.GetComponent<Animation>();

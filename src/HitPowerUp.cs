@@ -43,7 +43,7 @@ public class HitPowerUp : MonoBehaviour {
 	/// </summary>
 	static void startPostProcessing() {
 		ppBehavior = Camera.main.gameObject.GetComponent<PostProcessingBehaviour> ();
-		postProcessingProfile = Instantiate (ppBehavior.profile) as PostProcessingProfile;
+		postProcessingProfile = Instantiate (ppBehavior.profile);
 		ppBehavior.profile = postProcessingProfile;
 	}
 

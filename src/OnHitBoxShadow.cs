@@ -43,7 +43,7 @@ public class OnHitBoxShadow : MonoBehaviour {
 	static void startPostProcessing() {
 		ppBehavior = Camera.main.gameObject.GetComponent<PostProcessingBehaviour> ();
 		if (ppBehavior.profile != postProcessingProfile) {
-			postProcessingProfile = Instantiate (ppBehavior.profile) as PostProcessingProfile;
+			postProcessingProfile = Instantiate (ppBehavior.profile);
 		}
 		ppBehavior.profile = postProcessingProfile;
 	}
