@@ -210,8 +210,6 @@ public class GameManager : MonoBehaviour {
             {
                 var retrievedData = getPlayerScoreResponse.ResultDictionary["data"] as List<object>;
 
-                int playerScore = score;
-                
                 // An empty data list means there is no stored score, so the new score is posted as
                 // it is.
                 if (retrievedData.Count > 0)
@@ -219,12 +217,12 @@ public class GameManager : MonoBehaviour {
                     var data = retrievedData[0] as Dictionary<string, object>;
                     int gScore = Convert.ToInt32(data["score"]);
 
-                    if (playerScore > gScore)
+                    if (score > gScore)
                     {
-                        GameObject.Find("FacebookApi").GetComponent<FacebookApi>().postPlayerScore(playerScore);
+                        GameObject.Find("FacebookApi").GetComponent<FacebookApi>().postPlayerScore(score);
                     }
                 } else {
-                    GameObject.Find("FacebookApi").GetComponent<FacebookApi>().postPlayerScore(playerScore);
+                    GameObject.Find("FacebookApi").GetComponent<FacebookApi>().postPlayerScore(score);
                 }
             } else {
                 Debug.Log("error::updateFacebookScore: " + getPlayerScoreResponse.Error);
@@ -1270,8 +1268,6 @@ public class GameManager : MonoBehaviour {
     /// are clamped to zero before the increment.
     /// </summary>
     private static void UpdateScore() {
-        float s = 0;
-
         bool  hasCombo = comboStreak > 0;
 
         if (score < 0)
@@ -1279,14 +1275,14 @@ public class GameManager : MonoBehaviour {
 
         // The combo only scales the per-frame gain; a streak of 0 falls back to plain elapsed
         // time, so the score never stands still while a round runs.
-        s = hasCombo ? Time.deltaTime * comboStreak : Time.deltaTime;
+        float gain = hasCombo ? Time.deltaTime * comboStreak : Time.deltaTime;
 
         if (hasCombo)
             comboText.text = comboStreak + "x";
 
         comboText.gameObject.SetActive(hasCombo);
 
-        score += s;
+        score += gain;
         // Display rounds to a whole number, while the float keeps the fractional part so small
         // per-frame gains still accumulate.
         scoreText.text = score.ToString("0");

@@ -48,8 +48,7 @@ public class HitPowerUp : MonoBehaviour {
 	}
 
 	void SpeedUp(GameObject objectHit) {
-		float bonus = objectHit.GetComponent<PowerUpSpeed> ().speed;
-		PlayerMove.currentSpeed = PlayerMove.currentSpeed + bonus;
+		PlayerMove.currentSpeed += objectHit.GetComponent<PowerUpSpeed> ().speed;
 	}
 
 	/// <summary>
@@ -264,8 +263,7 @@ public class HitPowerUp : MonoBehaviour {
 				Debug.Log ("Shield Power up" + objectHit.gameObject.name);
 				if (!PowerUpShield.isActivated) {
 					prevBoxColor = boxSprite.sprite;
-					int intPlayerColor = (int)playerColor.color;
-					boxSprite.sprite = boxShieldsColor [intPlayerColor];
+					boxSprite.sprite = boxShieldsColor [(int)playerColor.color];
 				}
 				objectHit.gameObject.GetComponent<PowerUpShield> ().EnableShield ();
 				textOverPlayerMessage.showMessage ("Shield power up", this.gameObject);
