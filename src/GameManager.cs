@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour {
 
     private AudioSource gameSound;
 
-    private float tapSpeed = 0.5f,
+    private float doubleTapTime = 0.5f,
                   currentTimeScale,
                   currentMessageTime;
 
@@ -215,9 +215,9 @@ public class GameManager : MonoBehaviour {
                 if (retrievedData.Count > 0)
                 {
                     var data = retrievedData[0] as Dictionary<string, object>;
-                    int gScore = Convert.ToInt32(data["score"]);
+                    int facebookScore = Convert.ToInt32(data["score"]);
 
-                    if (score > gScore)
+                    if (score > facebookScore)
                     {
                         GameObject.Find("FacebookApi").GetComponent<FacebookApi>().postPlayerScore(score);
                     }
@@ -242,12 +242,12 @@ public class GameManager : MonoBehaviour {
         checkSaveData();
 
         int highScore           = PlayerPrefs.GetInt("PlayerScore"),
-            isFirstTime         = PlayerPrefs.GetInt("PlayCount");
+            playCount           = PlayerPrefs.GetInt("PlayCount");
 
         // An empty string would fail in Convert.ToBoolean, so a missing flag counts as "not same".
         bool isScoreSame = PlayerPrefs.GetString("IsScoreSame") != string.Empty ? Convert.ToBoolean(PlayerPrefs.GetString("IsScoreSame")) : false;
 
-        highScoreText.text = (isFirstTime == 1) ? "Highscore: " + highScore : (!isScoreSame) ? "New Highscore: " + highScore : "Highscore: " + highScore;
+        highScoreText.text = (playCount == 1) ? "Highscore: " + highScore : (!isScoreSame) ? "New Highscore: " + highScore : "Highscore: " + highScore;
         highScoreText.gameObject.SetActive((highScore >= 1));
     }
 
@@ -301,10 +301,10 @@ public class GameManager : MonoBehaviour {
     }
 
     private void randomBoxColor() {
-        int m = UnityEngine.Random.Range(0, hitPowerUp.boxColors.Length);
+        int colorIndex = UnityEngine.Random.Range(0, hitPowerUp.boxColors.Length);
 
-        playerObject.GetComponent<GameColor>().color = (Colors)m;
-        playerObject.GetComponent<SpriteRenderer>().sprite = hitPowerUp.boxColors[m];
+        playerObject.GetComponent<GameColor>().color = (Colors)colorIndex;
+        playerObject.GetComponent<SpriteRenderer>().sprite = hitPowerUp.boxColors[colorIndex];
     }
 
     /// <summary>
@@ -316,7 +316,7 @@ public class GameManager : MonoBehaviour {
     private void spawnPlayer() {
         CameraMovement cameraMovement = Camera.main.GetComponent<CameraMovement>();
 
-        Vector3 v = new Vector3(cameraMovement.transform.position.x, cameraMovement.transform.position.y - 4f, 0);
+        Vector3 spawnPosition = new Vector3(cameraMovement.transform.position.x, cameraMovement.transform.position.y - 4f, 0);
 
         if (playerObject != null) {
             // Horizontal gravity may have been flipped to the left during the last round; it is
@@ -341,14 +341,14 @@ public class GameManager : MonoBehaviour {
 
             PlayerMove.currentSpeed = playerObject.GetComponent<PlayerMove>().StartingSpeed;
 
-            playerObject.transform.position = v;
+            playerObject.transform.position = spawnPosition;
 
             playerObject.transform.localScale = new Vector3(0.1414635F, 0.1511231F, 1f);
         } else {
-            playerObject = Instantiate(playerPrefab, v, Quaternion.identity);
+            playerObject = Instantiate(playerPrefab, spawnPosition, Quaternion.identity);
 
             HitBottomPlatform       hitBottomPlatform = playerObject.GetComponent<HitBottomPlatform>();
-            OnTrapHit               onHitTrap = playerObject.GetComponent<OnTrapHit>();
+            OnTrapHit               onTrapHit = playerObject.GetComponent<OnTrapHit>();
 
             GameManager             gameManager = GetComponent<GameManager>();
             PlayerMove              playerMove = playerObject.GetComponent<PlayerMove>();
@@ -375,8 +375,8 @@ public class GameManager : MonoBehaviour {
             hitPowerUp.textOverPlayerMessage = textOverPlayerMessage;
             hitPowerUp.player = player;
 
-            onHitTrap.player = player;
-            onHitTrap.gameManager = gameManager;
+            onTrapHit.player = player;
+            onTrapHit.gameManager = gameManager;
 
             boxSpawner.textOverPlayerMessage = textOverPlayerMessage;
             wallSpawner.ball = playerObject.transform;
@@ -1168,7 +1168,7 @@ public class GameManager : MonoBehaviour {
                                 // A double tap means two taps less than 0.5 s apart. lastTapTime
                                 // is updated on every tap, so the first tap of a pair only arms
                                 // the check.
-                                if (Time.time - lastTapTime < tapSpeed) {
+                                if (Time.time - lastTapTime < doubleTapTime) {
                                     TimeRegular();
                                     currentMessage++;
                                     tutorialMessage.GetComponent<Animation>().Play();
