@@ -617,7 +617,7 @@ public class GameManager : MonoBehaviour {
             pauseButtonAnimation.Play("FadeOutButtonAnimation");
         }
 
-        if (Convert.ToBoolean(PlayerPrefs.GetString("isTutorialStart")))
+        if (isTutorialStarted())
         {
             displayScore(false);
             tutorialMessage.gameObject.SetActive(true);
@@ -666,7 +666,7 @@ public class GameManager : MonoBehaviour {
             pauseButtonAnimation.Play("FadeOutButtonAnimation");
         }
 
-        if (Convert.ToBoolean(PlayerPrefs.GetString("isTutorialStart")))
+        if (isTutorialStarted())
         {
             displayScore(false);
             tutorialMessage.gameObject.SetActive(true);
@@ -808,7 +808,7 @@ public class GameManager : MonoBehaviour {
 
         // During the tutorial the highscore text always stays hidden. Otherwise it shows only on
         // the idle title screen.
-        if (Convert.ToBoolean(PlayerPrefs.GetString("isTutorialStart")))
+        if (isTutorialStarted())
             highScoreTextGameObject.SetActive(false);
         else
             highScoreTextGameObject.SetActive((!isGameStarted && !isGameOver && !isDialogShow));
